@@ -369,6 +369,11 @@ public class GamePlay : MonoBehaviour
 		int tempTypeBox = myMap [x1, y1];
 		myMap [x1, y1] = myMap [x2, y2];
 		myMap [x2, y2] = tempTypeBox;
+
+		//swapLink
+		bool tempLinked = LinkedArr [x1, y1];
+		LinkedArr [x1, y1] = LinkedArr [x2, y2];
+		LinkedArr [x2, y2] = tempLinked;
 		
 	}
 	
