@@ -16,6 +16,9 @@ public class GameScore : MonoBehaviour
 	public Transform PrefabDialogFailed;
 	public Transform PrefabDialogGoal;
 	public Transform PrefabScoreDetail;
+
+	// The score server's address, set in the scene.
+	public string ScoreServerUrl;
 	
 	//int
 	public int valScore;
@@ -134,8 +137,7 @@ public class GameScore : MonoBehaviour
 	public IEnumerator ShowFinishDialog (int brixDestroyed, int cntSkGrav, int cntSkLink)
 	{
 
-		// The arguments are passed in the opposite order to the parameter names of PostScore.
-		PostScore (cntSkLink, cntSkGrav);
+		PostScore (cntSkGrav, cntSkLink);
 
 		yield return new WaitForSeconds(0.8f);
 		if (HasWin ()) {
@@ -147,6 +149,9 @@ public class GameScore : MonoBehaviour
 	
 	void ShowSuccessDlg (int brixDestroyed)
 	{
+		// Read before LevelClear raises it: the New Level bonus goes to clearing this level.
+		int myLevel = pData.Level;
+
 		//post data
 		if (!PlayerData.isArcade) {
 			// Unlocks the next level only in level mode.
@@ -182,7 +187,7 @@ public class GameScore : MonoBehaviour
 		
 		// The New Level bonus applies only to clearing the player's current level, not a replayed
 		// one.
-		if (playLevel == pData.Level && !PlayerData.isArcade) {
+		if (playLevel == myLevel && !PlayerData.isArcade) {
 			bonusScore = 100;
 			pfbScoreDetail = (Transform)Instantiate (PrefabScoreDetail, new Vector2 (0f, 0f), Quaternion.identity);
 			pfbScoreDetail.SetParent (GameObject.Find ("PnlScoreContent").transform, false);
@@ -287,6 +292,8 @@ public class GameScore : MonoBehaviour
 
 	void PostScore (int cntSkGrav, int cntSkLink)
 	{
+		StartCoroutine (HttpScore (string.Format ("{0}?level={1}&score={2}&map={3}&grav={4}&link={5}",
+			ScoreServerUrl, playLevel, valScore, levelmap, cntSkGrav, cntSkLink)));
 	}
 	
 	IEnumerator HttpScore (string myUrl)
