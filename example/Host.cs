@@ -17,7 +17,12 @@ public static class Host {
 		new Color32 (66, 175, 255, 255), new Color32 (255, 66, 255, 255), new Color32 (255, 255, 66, 255),
 		new Color32 (255, 255, 255, 255) };
 
-	public static void Main () {
+	/// <summary>
+	/// Arguments KEY=N are saved data, as a device would have it stored: Level=41, say.
+	/// </summary>
+	public static void Main (string[] args) {
+		foreach (string a in args)
+			PlayerPrefs.SetInt (a.Split ('=') [0], int.Parse (a.Split ('=') [1]));
 		Console.WriteLine ("commands: play N, arcade N, tap X Y, click NAME, back");
 		Start ();
 		Print ();
@@ -204,30 +209,38 @@ public static class Host {
 	}
 
 	/// <summary>
-	/// The screen: the board as colour letters (x counts from the right as on the screen, * marked,
-	/// + linked), then every text, slider, toggle and button shown.
+	/// The screen: the board, then every text, slider, toggle and button shown.
 	/// </summary>
 	public static void Print () {
 		Console.WriteLine ("[{0}] music {1}", Application.loadedLevelName, music.GetComponent<AudioSource> ().isPlaying ? "on" : "off");
-		GameBox[] myBoxes = UnityEngine.Object.FindObjectsOfType<GameBox> ();
-		if (myBoxes.Length > 0) {
-			int myWidth = myBoxes.Max (b => b.gridX) + 1;
-			Console.WriteLine ("  x " + string.Concat (Enumerable.Range (0, myWidth).Reverse ().Select (x => string.Format ("{0,-3}", x))));
-			for (int y = myBoxes.Max (b => b.gridY); y >= 0; y--) {
-				string myRow = string.Format ("{0,3} ", y);
-				for (int x = myWidth - 1; x >= 0; x--) {
-					GameBox b = myBoxes.FirstOrDefault (m => m.gridX == x && m.gridY == y);
-					myRow += b == null ? ".  " : "RGBPYW" [Array.IndexOf (colors, b.GetComponent<Image> ().color)]
-						+ (b.transform.Find ("imgCheck").gameObject.activeSelf ? "*" : b.transform.Find ("imgLink").gameObject.activeSelf ? "+" : " ") + " ";
-				}
-				Console.WriteLine (myRow);
-			}
-		}
+		Console.Write (Board ());
 		foreach (Text t in UnityEngine.Object.FindObjectsOfType<Text> ())
 			Console.WriteLine ("{0}: {1}", t.name, t.text.Replace ("\n", " "));
 		foreach (Slider s in UnityEngine.Object.FindObjectsOfType<Slider> ())
 			Console.WriteLine ("{0}: {1} of {2}", s.name, s.value, s.maxValue);
 		Console.WriteLine ("toggles: " + string.Join (", ", UnityEngine.Object.FindObjectsOfType<Toggle> ().Select (t => t.name + (t.isOn ? " on" : " off"))));
 		Console.WriteLine ("buttons: " + string.Join (", ", UnityEngine.Object.FindObjectsOfType<Button> ().Select (b => b.name)));
+	}
+
+	/// <summary>
+	/// The board as colour letters, one row a line from the top: x counts from the right as on the
+	/// screen, * is marked and + linked.
+	/// </summary>
+	public static string Board () {
+		GameBox[] myBoxes = UnityEngine.Object.FindObjectsOfType<GameBox> ();
+		if (myBoxes.Length == 0)
+			return "";
+		int myWidth = myBoxes.Max (b => b.gridX) + 1;
+		string myBoard = "  x " + string.Concat (Enumerable.Range (0, myWidth).Reverse ().Select (x => string.Format ("{0,-3}", x))).TrimEnd () + "\n";
+		for (int y = myBoxes.Max (b => b.gridY); y >= 0; y--) {
+			string myRow = string.Format ("{0,3} ", y);
+			for (int x = myWidth - 1; x >= 0; x--) {
+				GameBox b = myBoxes.FirstOrDefault (m => m.gridX == x && m.gridY == y);
+				myRow += b == null ? ".  " : "RGBPYW" [Array.IndexOf (colors, b.GetComponent<Image> ().color)]
+					+ (b.transform.Find ("imgCheck").gameObject.activeSelf ? "* " : b.transform.Find ("imgLink").gameObject.activeSelf ? "+ " : "  ");
+			}
+			myBoard += myRow.TrimEnd () + "\n";
+		}
+		return myBoard;
 	}
 }
