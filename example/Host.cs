@@ -6,9 +6,11 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
+using Object = UnityEngine.Object;
 
 public static class Host {
 
+	const string Usage = "commands: play N, arcade N, tap X Y, click NAME, back";
 	static readonly ScoreServer Server = new ScoreServer ();
 	static GameObject music;
 
@@ -23,7 +25,7 @@ public static class Host {
 	public static void Main (string[] args) {
 		foreach (string a in args)
 			PlayerPrefs.SetInt (a.Split ('=') [0], int.Parse (a.Split ('=') [1]));
-		Console.WriteLine ("commands: play N, arcade N, tap X Y, click NAME, back");
+		Console.WriteLine (Usage);
 		Start ();
 		Print ();
 		string myLine;
@@ -48,10 +50,10 @@ public static class Host {
 	public static void Command (string line) {
 		string[] w = line.Split (' ', StringSplitOptions.RemoveEmptyEntries);
 		// The score popups fade out before the next command.
-		foreach (Text t in UnityEngine.Object.FindObjectsOfType<Text> ().Where (t => t.name == "ScoreHit"))
-			UnityEngine.Object.Destroy (t.gameObject);
+		foreach (Text t in Object.FindObjectsOfType<Text> ().Where (t => t.name == "ScoreHit"))
+			Object.Destroy (t.gameObject);
 		if (w.Length == 3 && w [0] == "tap") {
-			GameBox myBox = UnityEngine.Object.FindObjectsOfType<GameBox> ().FirstOrDefault (b => b.gridX == int.Parse (w [1]) && b.gridY == int.Parse (w [2]));
+			GameBox myBox = Object.FindObjectsOfType<GameBox> ().FirstOrDefault (b => b.gridX == int.Parse (w [1]) && b.gridY == int.Parse (w [2]));
 			if (myBox == null) {
 				Console.WriteLine ("no box there");
 				return;
@@ -71,10 +73,10 @@ public static class Host {
 				myObj.GetComponent<Toggle> ().isOn = !myObj.GetComponent<Toggle> ().isOn;
 			else
 				Console.WriteLine ("no button " + w [1]);
-		} else if (line.Trim () == "back") {
+		} else if (w.Length == 1 && w [0] == "back") {
 			Input.keyDown = KeyCode.Escape;
 		} else {
-			Console.WriteLine ("commands: play N, arcade N, tap X Y, click NAME, back");
+			Console.WriteLine (Usage);
 			return;
 		}
 		// Frames until the boxes stop moving.
@@ -87,14 +89,14 @@ public static class Host {
 			else if (myScene != null)
 				Console.WriteLine ("scene " + myScene + " is not in this code");
 			myBefore = Positions ();
-			Send (UnityEngine.Object.FindObjectsOfType<MonoBehaviour> (), "Update");
+			Send (Object.FindObjectsOfType<MonoBehaviour> (), "Update");
 			Input.mouseButtonDown = false;
 			Input.keyDown = KeyCode.None;
 		} while (myBefore != Positions ());
 	}
 
 	static string Positions () {
-		return string.Join (";", UnityEngine.Object.FindObjectsOfType<GameBox> ().Select (b => b.transform.position.x + "," + b.transform.position.y));
+		return string.Join (";", Object.FindObjectsOfType<GameBox> ().Select (b => b.transform.position.x + "," + b.transform.position.y));
 	}
 
 	static void Send (MonoBehaviour[] behaviours, string message) {
@@ -111,7 +113,7 @@ public static class Host {
 	static void LoadScene (string scene) {
 		foreach (Transform t in Transform.roots.ToArray ())
 			if (t.gameObject != music)
-				UnityEngine.Object.Destroy (t.gameObject);
+				Object.Destroy (t.gameObject);
 		Application.loadedLevelName = scene == "0" ? "Menu" : "Game";
 		MonoBehaviour[] myNew = scene == "0" ? BuildMenu () : BuildGame ();
 		Send (myNew, "Awake");
@@ -214,12 +216,12 @@ public static class Host {
 	public static void Print () {
 		Console.WriteLine ("[{0}] music {1}", Application.loadedLevelName, music.GetComponent<AudioSource> ().isPlaying ? "on" : "off");
 		Console.Write (Board ());
-		foreach (Text t in UnityEngine.Object.FindObjectsOfType<Text> ())
+		foreach (Text t in Object.FindObjectsOfType<Text> ())
 			Console.WriteLine ("{0}: {1}", t.name, t.text.Replace ("\n", " "));
-		foreach (Slider s in UnityEngine.Object.FindObjectsOfType<Slider> ())
+		foreach (Slider s in Object.FindObjectsOfType<Slider> ())
 			Console.WriteLine ("{0}: {1} of {2}", s.name, s.value, s.maxValue);
-		Console.WriteLine ("toggles: " + string.Join (", ", UnityEngine.Object.FindObjectsOfType<Toggle> ().Select (t => t.name + (t.isOn ? " on" : " off"))));
-		Console.WriteLine ("buttons: " + string.Join (", ", UnityEngine.Object.FindObjectsOfType<Button> ().Select (b => b.name)));
+		Console.WriteLine ("toggles: " + string.Join (", ", Object.FindObjectsOfType<Toggle> ().Select (t => t.name + (t.isOn ? " on" : " off"))));
+		Console.WriteLine ("buttons: " + string.Join (", ", Object.FindObjectsOfType<Button> ().Select (b => b.name)));
 	}
 
 	/// <summary>
@@ -227,7 +229,7 @@ public static class Host {
 	/// screen, * is marked and + linked.
 	/// </summary>
 	public static string Board () {
-		GameBox[] myBoxes = UnityEngine.Object.FindObjectsOfType<GameBox> ();
+		GameBox[] myBoxes = Object.FindObjectsOfType<GameBox> ();
 		if (myBoxes.Length == 0)
 			return "";
 		int myWidth = myBoxes.Max (b => b.gridX) + 1;
