@@ -515,7 +515,7 @@ public class GamePlay : MonoBehaviour
 				
 				//still blank
 				if (spriteNum < 0)
-					return;
+					continue;
 
 				Vector2 properPos = GridToPosition (x, y);
 				PrefabBoxArr [x, y] = Instantiate (PrefabBox, new Vector2(properPos.x,properPos.y), Quaternion.identity) as RectTransform;

@@ -73,8 +73,7 @@ public class GameScore : MonoBehaviour
 			GameObject.Find ("TxtLevel").GetComponent<Text> ().text = string.Format("Level : {0}", playLevel);
 		}
 		valGoal = vGoal;
-		// The value is formatted as a string, so the n0 pattern adds no thousands separators.
-		TxtValGoal.text =  string.Format("/{0:n0}", valGoal.ToString());
+		TxtValGoal.text =  string.Format("/{0:n0}", valGoal);
 		SliderScore.maxValue = (float) vGoal;
 		SliderScorePlan.maxValue = (float) vGoal;
 		valGoal = vGoal;
@@ -108,8 +107,8 @@ public class GameScore : MonoBehaviour
 		valScore = valScore + vScore;
 		valProgress = valScore;
 		
-		TxtProgress.text = string.Format("{0:n0}",valProgress.ToString());
-		TxtBrixLeft.text = string.Format("BRIX LEFT: {0:n0}",vBrixLeft.ToString());
+		TxtProgress.text = string.Format("{0:n0}",valProgress);
+		TxtBrixLeft.text = string.Format("BRIX LEFT: {0:n0}",vBrixLeft);
 		SliderScore.value = valProgress;
 		
 		if (HasWin ()) {
@@ -183,7 +182,7 @@ public class GameScore : MonoBehaviour
 		pfbScoreDetail = (Transform)Instantiate (PrefabScoreDetail, new Vector2 (0f, 0f), Quaternion.identity);
 		pfbScoreDetail.SetParent (GameObject.Find ("PnlScoreContent").transform, false);
 		pfbScoreDetail.Find ("TxtScoreLabel").GetComponent<Text> ().text = "Completed";
-		pfbScoreDetail.Find ("TxtScoreVal").GetComponent<Text> ().text = string.Format ("{0:n0}", MoveScore.ToString ());
+		pfbScoreDetail.Find ("TxtScoreVal").GetComponent<Text> ().text = string.Format ("{0:n0}", MoveScore);
 		
 		// The New Level bonus applies only to clearing the player's current level, not a replayed
 		// one.
@@ -192,13 +191,13 @@ public class GameScore : MonoBehaviour
 			pfbScoreDetail = (Transform)Instantiate (PrefabScoreDetail, new Vector2 (0f, 0f), Quaternion.identity);
 			pfbScoreDetail.SetParent (GameObject.Find ("PnlScoreContent").transform, false);
 			pfbScoreDetail.Find ("TxtScoreLabel").GetComponent<Text> ().text = "New Level";
-			pfbScoreDetail.Find ("TxtScoreVal").GetComponent<Text> ().text = string.Format ("{0:n0}", bonusScore.ToString ());
+			pfbScoreDetail.Find ("TxtScoreVal").GetComponent<Text> ().text = string.Format ("{0:n0}", bonusScore);
 		}
 
 		pfbScoreDetail = (Transform)Instantiate (PrefabScoreDetail, new Vector2 (0f, 0f), Quaternion.identity);
 		pfbScoreDetail.SetParent (GameObject.Find ("PnlScoreContent").transform, false);
 		pfbScoreDetail.Find ("TxtScoreLabel").GetComponent<Text> ().text = "Brix Destroyed";
-		pfbScoreDetail.Find ("TxtScoreVal").GetComponent<Text> ().text = string.Format ("{0:n0}", brixDestroyed.ToString ());
+		pfbScoreDetail.Find ("TxtScoreVal").GetComponent<Text> ().text = string.Format ("{0:n0}", brixDestroyed);
 
 		// Coins equal the completion reward plus the new-level bonus plus one per brick destroyed.
 		// In level mode with both awards and 30 bricks, that gives 50+100+30=180.
@@ -207,7 +206,7 @@ public class GameScore : MonoBehaviour
 		pfbScoreDetail = (Transform)Instantiate (PrefabScoreDetail, new Vector2 (0f, 0f), Quaternion.identity);
 		pfbScoreDetail.SetParent (GameObject.Find ("PnlScoreContent").transform, false);
 		pfbScoreDetail.Find ("TxtScoreLabel").GetComponent<Text> ().text = "Total";
-		pfbScoreDetail.Find ("TxtScoreVal").GetComponent<Text> ().text = string.Format ("{0:n0}", CoinTotal.ToString ());
+		pfbScoreDetail.Find ("TxtScoreVal").GetComponent<Text> ().text = string.Format ("{0:n0}", CoinTotal);
 
 		// Coins are granted when the dialog opens, before any button is clicked.
 		pData.AddCoins (CoinTotal);

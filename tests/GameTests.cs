@@ -118,6 +118,11 @@ public class GameTests {
 		Assert.Equal ("x210|2PYR|1BGR|0BGG|", Board ());
 		Assert.Equal ("Level : 1|0|/10|BRIX LEFT: 9|3|3", string.Join ("|", Text ("TxtLevel"), Text ("TxtProgress"), Text ("TxtGoal"), Text ("TxtBrixLeft"), Text ("TxtGrav"), Text ("TxtLink")));
 		Assert.Equal (500f, GameObject.Find ("pnlGame").GetComponent<RectTransform> ().sizeDelta.x);
+		// A column shorter than the others leaves empty cells (-1) at its top.
+		PlayerPrefs.SetString ("LevelMap", "[null, { \"targetscore\": 4, \"map\": [[0, 0, -1], [1, 1, 4]] }]");
+		Run ("play 1");
+		Assert.Equal ("x10|2Y.|1GR|0GR|", Board ());
+		Assert.Equal ("BRIX LEFT: 5", Text ("TxtBrixLeft"));
 	}
 
 	[Fact]
