@@ -74,13 +74,12 @@ public class GameScore : MonoBehaviour
 		}
 		valGoal = vGoal;
 		TxtValGoal.text =  string.Format("/{0:n0}", valGoal);
-		SliderScore.maxValue = (float) vGoal;
-		SliderScorePlan.maxValue = (float) vGoal;
-		valGoal = vGoal;
+		SliderScore.maxValue = vGoal;
+		SliderScorePlan.maxValue = vGoal;
 
 		SliderScore.value = 0;
 		SliderScorePlan.value = 0;
-		myFill.color = new Color32 (131, 174, 123, 255);;
+		myFill.color = new Color32 (131, 174, 123, 255);
 		// Adding zero refreshes the labels and the fill colour without changing the score.
 		AddScore (0, vBrixLeft);
 	}
