@@ -518,7 +518,7 @@ public class GamePlay : MonoBehaviour
 					continue;
 
 				Vector2 properPos = GridToPosition (x, y);
-				PrefabBoxArr [x, y] = Instantiate (PrefabBox, new Vector2(properPos.x,properPos.y), Quaternion.identity) as RectTransform;
+				PrefabBoxArr [x, y] = Instantiate (PrefabBox, properPos, Quaternion.identity) as RectTransform;
 
                 PrefabBoxArr [x, y].SetParent (GameObject.Find ("pnlGame").transform, false);
                 
