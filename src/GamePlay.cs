@@ -120,8 +120,8 @@ public class GamePlay : MonoBehaviour
 
         
 		// The level is loaded into the score panel only after the boxes exist, because GetBrixLeft
-		// and MapToJson read the finished map.
-		gameScore.LoadLevel (playLevel, myValGoal, GetBrixLeft(), MapToJson());
+		// and MapToString read the finished map.
+		gameScore.LoadLevel (playLevel, myValGoal, GetBrixLeft(), MapToString());
 
     }
 	
@@ -700,16 +700,16 @@ public class GamePlay : MonoBehaviour
     /// comma dropped. A 2x2 grid of 0,1 / 2,3 becomes "01,23". A map value of -1 contributes two
     /// characters.
     /// </summary>
-    string MapToJson(){
-		string myJson = string.Empty;
+    string MapToString(){
+		string myText = string.Empty;
 
 		for (int x = 0; x < gridX; x++) {
 			for (int y = 0; y < gridY; y++) {
-				myJson += myMap [x, y].ToString();
+				myText += myMap [x, y].ToString();
 			}
-			myJson += ",";
+			myText += ",";
 		}
-		return myJson.Remove(myJson.Length -1);
+		return myText.Remove(myText.Length -1);
 
 	}
 
